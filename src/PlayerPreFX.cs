@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a bool in PlayerPrefs as 1 or 0.
+/// </summary>
+public class PlayerPreFX
+{
+    public static void SetBool(string key, bool value)
+    {
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
+    }
+}
