@@ -224,6 +224,12 @@ public class CustomContoller : MonoBehaviour
         ScoreManager.onScoreUpdate += onScoreUpdate;
     }
 
+    void OnDestroy()
+    {
+        splineMove.onEndDelegate -= onEscaped;
+        ScoreManager.onScoreUpdate -= onScoreUpdate;
+    }
+
     /// <summary>
     /// Image 0 appears about 4 s after start (1 s here plus 3 s in showTutorailAction). The
     /// camera's quaternion y is stored as the baseline for the step 1 turn check.

@@ -15,4 +15,15 @@ public class LevelTests : Player
         Assert.Contains("timeScale=0 |", frozen);
         Assert.Contains("currentLevel=2 unlocked=1,2 |", frozen);
     }
+
+    [Fact]
+    public void ScoreLevelIsWonByItsOwnScoreOnly()
+    {
+        Play("score=50");
+        Assert.Contains("currentLevel=1 unlocked=1 |", Do("wait 0.1", "score 49"));
+        // The next level, played through the selection screen, counts from 0 and answers alone.
+        Do("tap moveToSelection", "tap LoadScene", "wait 1");
+        Assert.Contains("currentLevel=1 unlocked=1 |", Do("score 1"));
+        Assert.Contains("currentLevel=2 unlocked=1,2 |", Do("score 49"));
+    }
 }
