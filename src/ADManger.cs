@@ -38,6 +38,7 @@ public class ADManger : MonoBehaviour
 	}
 	
 	private bool IsInterstisialsAdReady;
+	bool isInit;
 	GoogleMobileAdBanner banner1;
 	static ADManger _inter;
 	public static ADManger inter
@@ -58,7 +59,7 @@ public class ADManger : MonoBehaviour
 	
 	public void Init()
 	{
-		// Before the show date or when offline, no banner is created here.
+		// Before the show date or when offline, no banner is created here or on a scene load.
 		if( !isShowDate )
 			return;
 		if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -67,12 +68,13 @@ public class ADManger : MonoBehaviour
 			return;
 		}
 		Debug.Log("InitAD");
+		isInit = true;
 		GoogleMobileAd.Init();
 		GoogleMobileAd.SetBannersUnitID(androidBanner,iosBanner,string.Empty);
 		GoogleMobileAd.SetInterstisialsUnitID(androidInterstitial,iosInterstitial,string.Empty);
 		GoogleMobileAd.AddTestDevice("YOUR_TEST_DEVICE_ID");
 		
-		GoogleMobileAd.controller.OnInterstitialLoaded+=OnInterstisialsClosed;
+		GoogleMobileAd.controller.OnInterstitialLoaded+=OnInterstisialsLoaded;
 		GoogleMobileAd.controller.OnInterstitialClosed+=OnInterstisialsClosed;
 		GoogleMobileAd.controller.OnInterstitialOpened+=OnInterstisialsOpen;
 		
@@ -86,7 +88,7 @@ public class ADManger : MonoBehaviour
 	
 	void OnLevelWasLoaded()
 	{
-		if( banner1 == null )
+		if( isInit && banner1 == null )
 		{
 			banner1 = GoogleMobileAd.CreateAdBanner(TextAnchor.UpperCenter,GADBannerSize.SMART_BANNER);
 		}
@@ -124,6 +126,11 @@ public class ADManger : MonoBehaviour
 	private void OnInterstisialsClosed()
 	{
 		GoogleMobileAd.LoadInterstitialAd();
+		IsInterstisialsAdReady =true;
+	}
+	
+	private void OnInterstisialsLoaded()
+	{
 		IsInterstisialsAdReady =true;
 	}
 	

@@ -66,14 +66,10 @@ public static class GoogleMobileAd
     }
 
     /// <summary>
-    /// Loads one when none is loaded; a load while one is loaded does nothing.
+    /// Each request loads one, in place of any that is loaded, and reports it.
     /// </summary>
     public static void LoadInterstitialAd()
     {
-        if (isInterstitialLoaded)
-        {
-            return;
-        }
         isInterstitialLoaded = true;
         Debug.Log("Interstitial loaded");
         controller.OnInterstitialLoaded();

@@ -16,12 +16,13 @@ public class SceneTests : Player
     }
 
     [Fact]
-    public void AdsStartOnlyOnlineAndALevelLoadMakesTheMissingBanner()
+    public void AdsStartOnlyOnlineWithTheBannerAndOneInterstitial()
     {
         string menu = Do("net off", "wait 0.1");
         Assert.Contains("Not Reachable", menu);
         Assert.Contains("ADHight=0 |", menu);
-        Assert.Contains("ADHight=50 |", Do("net on", "load SelectionScene"));
+        Assert.Contains("ADHight=0 |", Do("net on", "load SelectionScene"));
+        Assert.Contains("InitAD\nInterstitial loaded\nscene=MainMenu | timeScale=1 | ADHight=50 |", Do("load MainMenu", "wait 0.1"));
     }
 
     [Fact]
