@@ -319,8 +319,8 @@ public class CustomContoller : MonoBehaviour
 
         } else {
 
-			// Step 1 ends once the absolute quaternion y of the camera exceeds the baseline by
-			// more than 0.25. The current bullet count is kept so the first shot can be detected
+			// Step 1 ends once image 0 is up and the absolute quaternion y of the camera exceeds
+			// the baseline by more than 0.25. The current bullet count is kept so the first shot can be detected
 			// at step 4.
 			if (GameManager.Instance.isToturial && GameManager.Instance.tutorialStep == 1)
 			{
@@ -330,7 +330,7 @@ public class CustomContoller : MonoBehaviour
 					cameraMainFinalPos.y = cameraMain.transform.rotation.y * -1;
 				}
 				 
-				if (cameraMainInitialPos.y+0.25f < cameraMainFinalPos.y)
+				if (cameraMainInitialPos.y+0.25f < cameraMainFinalPos.y && tutorialImage[GameManager.Instance.tutorialStep - 1].activeSelf)
 				{
 					tutorialImage[GameManager.Instance.tutorialStep - 1].SetActive(false);
 					StartCoroutine(showTutorailAction(GameManager.Instance.tutorialStep));
@@ -548,8 +548,8 @@ public class CustomContoller : MonoBehaviour
     void Win()
     {
         // Win can be reached every frame from onDied and Timer. The guard makes the unlock and the
-        // dialog happen once.
-        if (!winCheck)
+        // dialog happen once, and not after a loss.
+        if (!winCheck && !loseCheck)
         {
             winCheck = true;
             
@@ -570,8 +570,8 @@ public class CustomContoller : MonoBehaviour
 
     void Lose()
     {
-        // Guarded for the same reason as Win: the loss checks can fire repeatedly.
-        if (!loseCheck)
+        // Guarded for the same reason as Win: the loss checks can fire repeatedly, even after a win.
+        if (!loseCheck && !winCheck)
         {
             loseCheck = true;
             StartCoroutine(pauseGame(0));
@@ -663,6 +663,7 @@ public class CustomContoller : MonoBehaviour
 
     public void moveToSelectionTutorial()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("SelectionScene");
     }
 

@@ -18,6 +18,7 @@ public class LoadingScene : MonoBehaviour
     void Start()
     {
         isLoad = false;
+        sceneLoadingOperation = null;
         load = null;
         missionLoadingProgressBar.GetComponent<Slider>().value = 0;
         load = missionLoadingProgressBar;
