@@ -320,8 +320,8 @@ public class CustomContoller : MonoBehaviour
         } else {
 
 			// Step 1 ends once image 0 is up and the absolute quaternion y of the camera exceeds
-			// the baseline by more than 0.25. The current bullet count is kept so the first shot can be detected
-			// at step 4.
+			// the baseline by more than 0.25. The current bullet count is kept so the first shot
+			// can be detected at step 4.
 			if (GameManager.Instance.isToturial && GameManager.Instance.tutorialStep == 1)
 			{
 				cameraMainFinalPos.y = cameraMain.transform.rotation.y; 
