@@ -212,7 +212,7 @@ public class CustomContoller : MonoBehaviour
         if (currenLevel == 0)
         {
             currenLevel++;
-            PlayerPreFX.SetBool("unlockLevel_" + currenLevel, true);
+            PlayerPrefsX.SetBool("unlockLevel_" + currenLevel, true);
             PlayerPrefs.SetInt("currentLevel", currenLevel);
             if (GameManager.Instance.isLog)
             {
@@ -557,7 +557,7 @@ public class CustomContoller : MonoBehaviour
             // Unlocks the level after the stored current level and makes it current.
             int currenLevel = PlayerPrefs.GetInt("currentLevel");
             currenLevel++;
-            PlayerPreFX.SetBool("unlockLevel_" + currenLevel, true);
+            PlayerPrefsX.SetBool("unlockLevel_" + currenLevel, true);
             PlayerPrefs.SetInt("currentLevel", currenLevel);
 
             if (GameManager.Instance.isLog)

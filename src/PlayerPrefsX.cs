@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Keeps a bool in PlayerPrefs as 1 or 0.
 /// </summary>
-public class PlayerPreFX
+public class PlayerPrefsX
 {
     public static void SetBool(string key, bool value)
     {
