@@ -22,8 +22,7 @@ public class ADManger : MonoBehaviour
 			
 			// Scales the pixel height to a 720-tall reference layout, truncating: a 100 px banner
 			// on a 1440 px screen gives 50.
-			int h=inter.banner1.height*720/Screen.height;
-			return h;
+			return inter.banner1.height*720/Screen.height;
 		}
 	}
 	
@@ -31,9 +30,7 @@ public class ADManger : MonoBehaviour
 	{
 		get
 		{
-			string ret = string.Empty;
-			ret=androidBanner;
-			return ret;
+			return androidBanner;
 		}
 	}
 	
@@ -118,8 +115,8 @@ public class ADManger : MonoBehaviour
 	
 	public static void Show()
 	{
-		if(ADManger.inter.banner1!=null){
-			ADManger.inter.banner1.Show();
+		if(inter.banner1!=null){
+			inter.banner1.Show();
 		}
 	}
 	

@@ -102,7 +102,7 @@ public class CustomContoller : MonoBehaviour
 
         for (int i = 0; i < tutorialImage.Length; i++)
         {
-            tutorialImage[i].gameObject.SetActive(false);
+            tutorialImage[i].SetActive(false);
         }
 
         // TUTORIAL DEACTIVATE
@@ -669,7 +669,7 @@ public class CustomContoller : MonoBehaviour
 
     void angleYPlayer(float y)
     {
-        GameObject player = GameObject.FindWithTag("Player").gameObject;
+        GameObject player = GameObject.FindWithTag("Player");
         player.transform.rotation = Quaternion.Euler(player.transform.rotation.x, y, player.transform.rotation.z);
 
     }

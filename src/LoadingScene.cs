@@ -46,7 +46,7 @@ public class LoadingScene : MonoBehaviour
     public IEnumerator LoadLevelAsync()
     {
         // Waits 0.4 s before starting the load.
-        yield return new WaitForSeconds(400 * 0.001f);
+        yield return new WaitForSeconds(0.4f);
         sceneLoadingOperation = SceneManager.LoadSceneAsync("GamePlay");
         // With activation off, Unity holds progress at 0.9 and isDone stays false. The loop
         // therefore ends on progress, and Update turns activation back on.
@@ -78,7 +78,7 @@ public class LoadingScene : MonoBehaviour
         }
         if(isLoad){
             sceneLoadingOperation.allowSceneActivation = true;
-        };
+        }
         
 
 
