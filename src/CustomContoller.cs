@@ -56,8 +56,8 @@ public class CustomContoller : MonoBehaviour
     public GameObject dialog;
     public GameObject pauseButton;
     public GameObject timerText;
-    Vector3 cameraMainInitialPos;
-    Vector3 cameraMainFinalPos;
+    Vector3 cameraMainInitialRotation;
+    Vector3 cameraMainFinalRotation;
     public AudioSource announcement;
     public AudioSource holdBreath;
     public AudioSource siran;
@@ -238,7 +238,7 @@ public class CustomContoller : MonoBehaviour
     {
         yield return new WaitForSeconds(1);
         StartCoroutine(showTutorailAction(GameManager.Instance.tutorialStep));
-        cameraMainInitialPos.y = cameraMain.transform.rotation.y;
+        cameraMainInitialRotation.y = cameraMain.transform.rotation.y;
         GameManager.Instance.tutorialStep = GameManager.Instance.tutorialStep + 1;
     }
 
@@ -324,13 +324,13 @@ public class CustomContoller : MonoBehaviour
 			// can be detected at step 4.
 			if (GameManager.Instance.isToturial && GameManager.Instance.tutorialStep == 1)
 			{
-				cameraMainFinalPos.y = cameraMain.transform.rotation.y; 
+				cameraMainFinalRotation.y = cameraMain.transform.rotation.y; 
 				if (cameraMain.transform.rotation.y < 0)
 				{
-					cameraMainFinalPos.y = cameraMain.transform.rotation.y * -1;
+					cameraMainFinalRotation.y = cameraMain.transform.rotation.y * -1;
 				}
 				 
-				if (cameraMainInitialPos.y+0.25f < cameraMainFinalPos.y && tutorialImage[GameManager.Instance.tutorialStep - 1].activeSelf)
+				if (cameraMainInitialRotation.y+0.25f < cameraMainFinalRotation.y && tutorialImage[GameManager.Instance.tutorialStep - 1].activeSelf)
 				{
 					tutorialImage[GameManager.Instance.tutorialStep - 1].SetActive(false);
 					StartCoroutine(showTutorailAction(GameManager.Instance.tutorialStep));
